@@ -80,6 +80,8 @@ popup.Activate(() =>
 {
     DataManager.Instance.Money += 100;
     Console.WriteLine($"yes callback: 100 coins added, money {(int)DataManager.Instance.Money}");
+    popupObject.SetActive(true);
+    popup.Activate(null, null, "Coins added.", "ok", null);
 }, () => Console.WriteLine("no callback"), "Take 100 coins?", "take", "leave");
 PrintPopup();
 
@@ -92,9 +94,6 @@ Frames(0.2f);
 Console.WriteLine($"yes released: scale {yesTransform.localScale.x}");
 popup.OnYesButtonClick();
 Console.WriteLine($"popup shown after click: {popupObject.activeSelf}");
-
-popupObject.SetActive(true);
-popup.Activate(null, null, "Coins added.", "ok", null);
 PrintPopup();
 popup.OnYesButtonClick();
 Console.WriteLine($"popup shown after click: {popupObject.activeSelf}");

@@ -65,25 +65,25 @@ public class CommonPopup : MonoBehaviour
 	//YesButton을 눌렀을 시 호출될 함수입니다.
 	public void OnYesButtonClick()
 	{
+		// Hides before the callback, so a callback may reopen this popup for a follow-up question.
+		this.gameObject.SetActive(false);
+		
 		// Callbacks may be null; the popup still closes.
 		if (onYesButtonClick != null)
 		{
 			onYesButtonClick();
 		}
-		
-		// Hides after the callback, so a callback that reopens this popup is hidden again.
-		this.gameObject.SetActive(false);
 	}
 	
 	//NoButton을 눌렀을 시 호출될 함수입니다.
 	public void OnNoButtonClick()
 	{
+		this.gameObject.SetActive(false);
+		
 		if (onNoButtonClick != null)
 		{
 			onNoButtonClick();
 		}
-		
-		this.gameObject.SetActive(false);
 	}
 	
 	public void OnButtonDown(Transform _ownTransform)

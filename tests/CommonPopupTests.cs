@@ -27,7 +27,7 @@ public class CommonPopupTests
     }
 
     [Fact]
-    public void TwoButtonQuestionRunsTheClickedCallbackThenHides()
+    public void TwoButtonQuestionHidesThenRunsTheClickedCallback()
     {
         string clicks = "";
         popup.Activate(() => clicks += "yes", () => clicks += "no", "Buy?", "ok", "cancel");
@@ -52,6 +52,19 @@ public class CommonPopupTests
         popup.gameObject.SetActive(true);
         popup.OnNoButtonClick();
         Assert.False(popup.gameObject.activeSelf);
+
+        VoidCallBack followUp = () =>
+        {
+            popup.gameObject.SetActive(true);
+            popup.Activate(null, null, "Sure?");
+        };
+        popup.Activate(followUp, followUp);
+        popup.OnYesButtonClick();
+        Assert.True(popup.gameObject.activeSelf);
+        popup.Activate(followUp, followUp);
+        popup.OnNoButtonClick();
+        Assert.True(popup.gameObject.activeSelf);
+        Assert.Equal("Sure?", popup.questionText.text);
     }
 
     [Fact]
