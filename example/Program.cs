@@ -101,5 +101,7 @@ Console.WriteLine($"popup shown after click: {popupObject.activeSelf}");
 popupObject.SetActive(true);
 popup.Activate(null, null);
 PrintPopup();
+popup.OnNoButtonClick();
+Console.WriteLine($"popup shown after no click: {popupObject.activeSelf}");
 
 PlayerPrefs.Save();
