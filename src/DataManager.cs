@@ -460,15 +460,15 @@ public class DataManager
         if (!string.IsNullOrEmpty(inventory_str))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            MemoryStream readMemoryStream2 = new MemoryStream(Convert.FromBase64String(inventory_str));
-            this.inventory = (List<CombineBlockInfo>)bf.Deserialize(readMemoryStream2);
+            MemoryStream readMemoryStream = new MemoryStream(Convert.FromBase64String(inventory_str));
+            this.inventory = (List<CombineBlockInfo>)bf.Deserialize(readMemoryStream);
         }
 
         if (!string.IsNullOrEmpty(hand_block_str))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            MemoryStream readMemoryStream2 = new MemoryStream(Convert.FromBase64String(hand_block_str));
-            this.handBlocks = (List<CombineBlockInfo>)bf.Deserialize(readMemoryStream2);
+            MemoryStream readMemoryStream = new MemoryStream(Convert.FromBase64String(hand_block_str));
+            this.handBlocks = (List<CombineBlockInfo>)bf.Deserialize(readMemoryStream);
         }
 
         // The fallback values here apply when a key was never written. ChooseStage is not read, so
