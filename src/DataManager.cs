@@ -411,7 +411,7 @@ public class DataManager
     {
         BinaryFormatter formatter = new BinaryFormatter();
 
-        System.IO.MemoryStream ms;
+        MemoryStream ms;
 
         // GetBuffer returns the whole internal buffer, which can run past the written length.
         // Deserialize reads only one object graph, so LoadData still gets the list back.
